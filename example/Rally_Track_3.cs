@@ -44,6 +44,7 @@ public class Rally_Track_3
             ["rcc"] = scene.buttons,
         });
         manager.fading_Image.AddComponent<Animation>();
+        manager.ReviveDialogue_Image.SetActive(false); // hidden in the scene until the timer runs out
         manager.map_vehicle.AddComponent<bl_MiniMap>();
         manager.map_vehicle.AddComponent<bl_MMCompass>();
         var hints = new Dictionary<string, object>();
