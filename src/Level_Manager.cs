@@ -111,6 +111,7 @@ public class Level_Manager : MonoBehaviour
     public void End_Level()
     {
         fading_Image.SetActive(true);
+        timer_pause = true;
         sound_source.PlayOneShot(levelcom_Sound);
         img_anim.CrossFade("Fading_In");
         Invoke("End_Help",4f);
@@ -148,12 +149,12 @@ public class Level_Manager : MonoBehaviour
     }
     public void End_Help()
     {
+        Vehicles[Current_Level - 1].GetComponent<RCC_CarControllerV3>().engineRunning = false;
+        timer_pause = true;
+        Vehicles[Current_Level - 1].GetComponent<Rigidbody>().isKinematic = true;
         // Levels 1 to 10 offer a next level; anything above shows the game-end screen instead.
         if (Current_Level <= 10)
         {
-            Vehicles[Current_Level - 1].GetComponent<RCC_CarControllerV3>().engineRunning = false;
-            timer_pause = true;
-            Vehicles[Current_Level - 1].GetComponent<Rigidbody>().isKinematic = true;
             Next_LevelImg.SetActive(true);
         }
         if (Current_Level > 10)
@@ -254,6 +255,7 @@ public class Level_Manager : MonoBehaviour
     public void Level_Fail()
     {
         Vehicles[Current_Level - 1].GetComponent<Rigidbody>().isKinematic = true;
+        timer_pause = true;
         LevelFail_Image.SetActive(true);
         sound_source.PlayOneShot(fail_sound);
 
