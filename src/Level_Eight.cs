@@ -127,7 +127,7 @@ public class Level_Eight : MonoBehaviour {
     }
     public void objective_text()
     {
-        msg_txt.text = string.Empty.ToString();
+        msg_txt.text = string.Empty;
         msg_box.SetActive(true);
         StartCoroutine(WriteObjectiveText("Attach Car then, Park IT !!!"));
     }
@@ -138,7 +138,7 @@ public class Level_Eight : MonoBehaviour {
             // Realtime wait, so typing continues if timeScale is 0. 28 characters × 0.1 s = 2.8 s.
             yield return new WaitForSecondsRealtime(0.1f);
             txt_sound.PlayOneShot(txt_clip);
-            msg_txt.text += objectiveText[i].ToString();
+            msg_txt.text += objectiveText[i];
         }
 
     }

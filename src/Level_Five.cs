@@ -104,7 +104,7 @@ public class Level_Five : MonoBehaviour
     }
     public void objective_text()
     {
-        msg_txt.text = string.Empty.ToString();
+        msg_txt.text = string.Empty;
         msg_box.SetActive(true);
         StartCoroutine(WriteObjectiveText("Attach Trolly then, Park Tractor !!!"));
     }
@@ -115,7 +115,7 @@ public class Level_Five : MonoBehaviour
             // 36 characters × 0.1 s realtime gives about 3.6 s of typing.
             yield return new WaitForSecondsRealtime(0.1f);
             txt_sound.PlayOneShot(txt_clip);
-            msg_txt.text += objectiveText[i].ToString();
+            msg_txt.text += objectiveText[i];
         }
 
     }

@@ -136,7 +136,7 @@ public class Level_Six : MonoBehaviour
     }
     public void objective_text()
     {
-        msg_txt.text = string.Empty.ToString();
+        msg_txt.text = string.Empty;
         msg_box.SetActive(true);
         StartCoroutine(WriteObjectiveText("Attach Car then, Park It !!!"));
     }

@@ -63,7 +63,7 @@ public class Level_Three : MonoBehaviour {
 	}
 	public void objective_text()
     {
-        msg_txt.text = string.Empty.ToString();
+        msg_txt.text = string.Empty;
         msg_box.SetActive(true);
         StartCoroutine(WriteObjectiveText("Park Tractor in Parking Lot !!!"));
 	}

@@ -62,7 +62,7 @@ public class Level_Two : MonoBehaviour {
 	}
 	public void objective_text()
     {
-		msg_txt.text = string.Empty.ToString();
+		msg_txt.text = string.Empty;
 		msg_box.SetActive(true);
         StartCoroutine(WriteObjectiveText("Park Tractor in Parking Lot !!!"));
 	}
