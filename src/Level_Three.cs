@@ -7,7 +7,7 @@ public class Level_Three : MonoBehaviour {
 	RCC_Camera cam_config;
 	public Level_Manager lmg;
 
-	bool flag;
+	bool check_end;
 	public Image parking_image;
 	public GameObject test;
 	public GameObject msg_box;
@@ -19,7 +19,7 @@ public class Level_Three : MonoBehaviour {
 		parking_image.gameObject.SetActive (false);
 		parking_image = parking_image.GetComponent<Image> ();
 		parking_image.fillAmount = 1;
-		flag = false;
+		check_end = false;
 		cam_config = FindObjectOfType (typeof(RCC_Camera)) as RCC_Camera;
 		cam_config.playerCar = gameObject.transform;
 		gameObject.GetComponent <Rigidbody> ().isKinematic = false;
@@ -30,17 +30,17 @@ public class Level_Three : MonoBehaviour {
 	void Update () {
 	}
 	public void OnTriggerEnter (Collider other){
-		// flag keeps the timer hidden once the level has ended.
-		if (other.gameObject.tag == "level_end" && !flag) {
+		// check_end keeps the timer hidden once the level has ended.
+		if (other.gameObject.tag == "level_end" && !check_end) {
 			parking_image.gameObject.SetActive (true);
 		}
 	}
 	public void OnTriggerStay (Collider other){
 		if(other.gameObject.tag == "level_end"){
 			parking_image.fillAmount -= 0.005f;
-			// The clamped fill reaches exactly 0 after 200 stays of 0.005. flag makes Ending run
-			// only once.
-			if (parking_image.fillAmount == 0 && !flag) {
+			// The clamped fill reaches exactly 0 after 200 stays of 0.005. check_end makes
+			// Ending run only once.
+			if (parking_image.fillAmount == 0 && !check_end) {
 				Ending ();
 			}
 		}
@@ -58,8 +58,8 @@ public class Level_Three : MonoBehaviour {
        
         GameObject.FindGameObjectWithTag("PS").SetActive(false);
         lmg.End_Level ();
-		// Set after End_Level. Both trigger handlers read flag to ignore the lot afterwards.
-		flag = true;
+		// Set after End_Level. Both trigger handlers read check_end to ignore the lot afterwards.
+		check_end = true;
 	}
 	public void objective_text()
     {

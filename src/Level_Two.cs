@@ -12,7 +12,7 @@ public class Level_Two : MonoBehaviour {
     public Text msg_txt;
     public AudioSource txt_sound;
     public AudioClip txt_clip;
-    bool flag;
+    bool check_end;
     // Use this for initialization
     void Start ()
     {
@@ -23,7 +23,7 @@ public class Level_Two : MonoBehaviour {
 		cam_config = FindObjectOfType (typeof(RCC_Camera)) as RCC_Camera;
 		cam_config.playerCar = gameObject.transform;
 		gameObject.GetComponent <Rigidbody> ().isKinematic = false;
-		flag = false;
+		check_end = false;
 		objective_text();
     }
 	
@@ -41,7 +41,7 @@ public class Level_Two : MonoBehaviour {
 		}
 		// This check runs for any staying collider, but the fill only drops while inside
 		// level_end.
-		if (parking_image.fillAmount == 0 && !flag) {
+		if (parking_image.fillAmount == 0 && !check_end) {
 			// test is switched off here, before Ending, not inside it.
 			test.SetActive (false);
 			Ending ();
@@ -57,8 +57,8 @@ public class Level_Two : MonoBehaviour {
 		gameObject.GetComponent <Rigidbody> ().isKinematic = true;
 		GameObject.FindGameObjectWithTag ("PS").SetActive (false);
 		lmg.End_Level ();
-		// Set last. OnTriggerStay checks flag, so Ending runs only once.
-		flag = true;
+		// Set last. OnTriggerStay checks check_end, so Ending runs only once.
+		check_end = true;
 	}
 	public void objective_text()
     {
