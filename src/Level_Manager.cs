@@ -26,7 +26,7 @@ public class Level_Manager : MonoBehaviour
     public int Current_Level;
     public bool timer_pause;
     public GameObject Next_LevelImg;
-    int level_manager;
+    int level_number;
     public GameObject Steering_Button;
     public GameObject LeftRight_Button;
     public GameObject Tilt_Button;
@@ -76,7 +76,7 @@ public class Level_Manager : MonoBehaviour
         timer_img.fillAmount = 1;
         Next_LevelImg.SetActive(false);
         LevelFail_Image.SetActive(false);
-        level_manager = Current_Level;
+        level_number = Current_Level;
         Game_End.SetActive(false);
         pause_Image.SetActive(false);
     }
@@ -136,15 +136,15 @@ public class Level_Manager : MonoBehaviour
         Vehicles[Current_Level - 1].GetComponent<RCC_CarControllerV3>().engineRunning = true;
         // Swapping objects here is superseded by the scene reload below; the saved LevelNo is what
         // the new scene reads in Awake.
-        Levels[level_manager - 1].SetActive(false);
-        Levels[level_manager].SetActive(true);
+        Levels[level_number - 1].SetActive(false);
+        Levels[level_number].SetActive(true);
         Cameras_Buttons[Current_Level - 1].SetActive(false);
         Cameras_Buttons[Current_Level].SetActive(true);
         Vehicles[Current_Level - 1].SetActive(false);
         Vehicles[Current_Level].SetActive(true);
-        level_manager += 1;
+        level_number += 1;
         Invoke("Fading_False", 4f);
-        PlayerPrefs.SetInt("LevelNo", level_manager);
+        PlayerPrefs.SetInt("LevelNo", level_number);
         SceneManager.LoadScene("Rally_Track-3");
     }
     public void End_Help()
