@@ -14,7 +14,7 @@ public class Level_Eight : MonoBehaviour {
     RCC_Camera cam_config;
     public Level_Manager lmg;
     public GameObject mine_truck, attatched_car, hook;
-    bool disappearing;
+    bool back_cube_shown;
     public GameObject test, back_camera, back_cube;
     public Image parking_image;
     bool parking;
@@ -28,7 +28,7 @@ public class Level_Eight : MonoBehaviour {
     {
         
         back_cube.SetActive(false);
-        disappearing = false;
+        back_cube_shown = false;
         parking = false;
         parking_image = parking_image.GetComponent<Image>();
         parking_image.gameObject.SetActive(false);
@@ -46,10 +46,10 @@ public class Level_Eight : MonoBehaviour {
     {
         // This is a one-shot latch. back_cube is shown once when test first becomes active, so
         // hiding it in Ending stays in effect.
-        if(test.activeInHierarchy & !disappearing)
+        if(test.activeInHierarchy & !back_cube_shown)
         {
             back_cube.SetActive(true);
-            disappearing = true;
+            back_cube_shown = true;
         }
         
     }

@@ -19,7 +19,7 @@ public class Level_Seven : MonoBehaviour
     public GameObject back_cube;
     public GameObject test;
     public GameObject back_camera;
-    bool disappearing;
+    bool back_cube_shown;
     public Image parking_image;
 
     bool parking;
@@ -34,7 +34,7 @@ public class Level_Seven : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        disappearing = false;
+        back_cube_shown = false;
         back_cube.SetActive(false);
         parking_image = parking_image.GetComponent<Image>();
         parking = false;
@@ -54,11 +54,12 @@ public class Level_Seven : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // disappearing latches so back_cube is shown only once, the first frame test is active.
-        if (test.activeInHierarchy & !disappearing)
+        // back_cube_shown latches so back_cube is shown only once, the first frame test is
+        // active.
+        if (test.activeInHierarchy & !back_cube_shown)
         {
             back_cube.SetActive(true);
-            disappearing = true;
+            back_cube_shown = true;
         }
 
     }

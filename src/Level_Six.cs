@@ -25,7 +25,7 @@ public class Level_Six : MonoBehaviour
     /// <summary>
     /// Latch so back_cube is switched on only once, the first frame test is active.
     /// </summary>
-    bool disappearing;
+    bool back_cube_shown;
     public GameObject car_attatching;
 
     public Image Parking_image;
@@ -39,7 +39,7 @@ public class Level_Six : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        disappearing = false;
+        back_cube_shown = false;
         back_cube.SetActive(false);
 
         Parking_image = Parking_image.GetComponent<Image>();
@@ -61,10 +61,10 @@ public class Level_Six : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (test.activeInHierarchy && !disappearing)
+        if (test.activeInHierarchy && !back_cube_shown)
         {
             back_cube.SetActive(true);
-            disappearing = true;
+            back_cube_shown = true;
         }
     }
     public void part1_fading()
