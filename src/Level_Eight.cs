@@ -119,7 +119,6 @@ public class Level_Eight : MonoBehaviour {
         parking = true;
         // part1_fading runs 4 s later, behind the faded screen.
         Invoke("part1_fading", 4);
-        parking = true;
     }
     public void fading_false()
     {

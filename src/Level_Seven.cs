@@ -140,7 +140,6 @@ public class Level_Seven : MonoBehaviour
         parking = true;
         // part1_fading runs after the 4 s Fading_In finishes covering the screen.
         Invoke("part1_fading", 4f);
-        parking = true;
 
 
     }
